@@ -97,7 +97,7 @@ namespace TORRIZO
         }
 
         // Inscrit un log dans le journal
-        public void Log(string[] Message)
+        public void Log(params string[] Message)
         {
             string Log = "";
 
@@ -208,9 +208,8 @@ namespace TORRIZO
                 Requete.NumSequence = "123456";
 
                 // Démarre l'ecoute des evenements de la machine
-                if (Glory.Reponse.Erreur == false)
+                if (Glory.Reponse.Erreur == false && Glory.DemarrerEcouteCash(Requete))
                 {
-                    Glory.DemarrerEcouteCash(Requete);
                     Log(new string[] { "Code retour : " + Glory.Reponse.Resultat.ToString() + 
                             " Message : " + Glory.Reponse.Message + Environment.NewLine,
                             "Activation émission évènement" + Environment.NewLine });

@@ -911,49 +911,49 @@ namespace TORRIZO
             // stays visible in the summary.
             switch (Routine.Entier32(strID))
             {
-                case TLibrairie.__STATE_IDLE:
+                case TGlory.__STATE_IDLE:
                     strDeviceID = "STATUS_IDLE";
                     break;
-                case TLibrairie.__STATE_IDLE_OCCUPY:
+                case TGlory.__STATE_IDLE_OCCUPY:
                     strDeviceID = "__STATE_IDLE_OCCUPY";
                     break;
-                case TLibrairie.__STATE_DEPOSIT_BUSY:
+                case TGlory.__STATE_DEPOSIT_BUSY:
                     strDeviceID = "__STATE_DEPOSIT_BUSY";
                     break;
-                case TLibrairie.__STATE_DEPOSIT_COUNTING:
+                case TGlory.__STATE_DEPOSIT_COUNTING:
                     strDeviceID = "__STATE_DEPOSIT_COUNTING";
                     break;
-                case TLibrairie.__STATE_WAIT_STORE:
+                case TGlory.__STATE_WAIT_STORE:
                     strDeviceID = "__STATE_WAIT_STORE";
                     break;
-                case TLibrairie.__STATE_STORE_BUSY:
+                case TGlory.__STATE_STORE_BUSY:
                     strDeviceID = "__STATE_STORE_BUSY";
                     break;
-                case TLibrairie.__STATE_DISPENSE_BUSY:
+                case TGlory.__STATE_DISPENSE_BUSY:
                     strDeviceID = "__STATE_DISPENSE_BUSY";
                     break;
-                case TLibrairie.__STATE_RESET:
+                case TGlory.__STATE_RESET:
                     strDeviceID = "__STATE_RESET";
                     break;
-                case TLibrairie.__STATE_COLLECT_BUSY:
+                case TGlory.__STATE_COLLECT_BUSY:
                     strDeviceID = "__STATE_COLLECT_BUSY";
                     break;
-                case TLibrairie.__STATE_CLEAR_CASH_UNITS:
+                case TGlory.__STATE_CLEAR_CASH_UNITS:
                     strDeviceID = "__STATE_CLEAR_CASH_UNITS";
                     break;
-                case TLibrairie.__STATE_BUSY:
+                case TGlory.__STATE_BUSY:
                     strDeviceID = "__STATE_BUSY";
                     break;
-                case TLibrairie.__STATE_ERROR:
+                case TGlory.__STATE_ERROR:
                     strDeviceID = "__STATE_ERROR";
                     break;
-                case TLibrairie.__STATE_COM_ERROR:
+                case TGlory.__STATE_COM_ERROR:
                     strDeviceID = "__STATE_COM_ERROR";
                     break;
-                case TLibrairie.__STATE_WAIT_FOR_RESET:
+                case TGlory.__STATE_WAIT_FOR_RESET:
                     strDeviceID = "__STATE_WAIT_FOR_RESET";
                     break;
-                case TLibrairie.__STATE_LOCKED_BY_OTHER_SESSION:
+                case TGlory.__STATE_LOCKED_BY_OTHER_SESSION:
                     strDeviceID = "__STATE_LOCKED_BY_OTHER_SESSION";
                     break;
                 default:

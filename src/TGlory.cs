@@ -194,6 +194,7 @@ namespace TORRIZO
 		public const int __STATE_VERIFYCOLLECT_BUSY = 6600;
 		public const int __STATE_INVENTORY_CLEAR = 7000;
 		public const int __STATE_INVENTORY_ADJUST = 7100;
+		public const int __STATE_CLEAR_CASH_UNITS = 7200;
 		public const int __STATE_DOWNLOAD_BUSY = 8000;
 		public const int __STATE_LOG_READ_BUSY = 8100;
 		public const int __STATE_BUSY = 9100;

@@ -44,6 +44,105 @@ namespace TORRIZO
 
         public static string CheminLog;
 
+        // Unit ids of the events, the same as the devid values of TGlory.
+        public const int __CID_RBW100 = TGlory.__DEVID_RBW100;
+        public const int __CID_RCW100 = TGlory.__DEVID_RCW100;
+        // Operation under way (TypeTraitementEnCours): the Britelor request that started it, -1 for none.
+        public const int __TRAITEMENT_NONE = -1;
+        public const int __TRAITEMENT_TEST_CONNEXION = TServeurBritelor.__DEMANDE_TEST_CONNEXION;
+        public const int __TRAITEMENT_GETSTATUS = TServeurBritelor.__DEMANDE_GETSTATUS;
+        public const int __TRAITEMENT_ETATINTERFACE = TServeurBritelor.__DEMANDE_ETAT_INTERFACE;
+        public const int __TRAITEMENT_INVENTAIRE = TServeurBritelor.__DEMANDE_INVENTAIRE;
+        public const int __TRAITEMENT_ENCAISSEMENT = TServeurBritelor.__DEMANDE_ENCAISSEMENT;
+        public const int __TRAITEMENT_ANNULE_ENCAISSEMENT = TServeurBritelor.__DEMANDE_ANNULE_ENCAISSEMENT;
+        public const int __TRAITEMENT_COLLECT = TServeurBritelor.__DEMANDE_COLLECT;
+        public const int __TRAITEMENT_COMMENCER_REMPLISSAGE_ENTRANCE = TServeurBritelor.__DEMANDE_COMMENCER_REMPLISSAGE_ENTRANCE;
+        public const int __TRAITEMENT_ARRETER_REMPLISSAGE_ENTRANCE = TServeurBritelor.__DEMANDE_ARRETER_REMPLISSAGE_ENTRANCE;
+        public const int __TRAITEMENT_ANNULER_REMPLISSAGE_ENTRANCE = TServeurBritelor.__DEMANDE_ANNULER_REMPLISSAGE_ENTRANCE;
+        public const int __TRAITEMENT_RESET = TServeurBritelor.__DEMANDE_RESET;
+        public const int __TRAITEMENT_DEMARRER_EVENEMENT = TServeurBritelor.__DEMANDE_DEMARRER_EVENEMENT;
+        public const int __TRAITEMENT_ARRETER_EVENEMENT = TServeurBritelor.__DEMANDE_ARRETER_EVENEMENT;
+        public const int __TRAITEMENT_COMMENCER_CASHIN = TServeurBritelor.__DEMANDE_COMMENCER_CASHIN;
+        public const int __TRAITEMENT_ARRETER_CASHIN = TServeurBritelor.__DEMANDE_ARRETER_CASHIN;
+        public const int __TRAITEMENT_ANNULER_CASHIN = TServeurBritelor.__DEMANDE_ANNULER_CASHIN;
+        public const int __TRAITEMENT_CASHOUT = TServeurBritelor.__DEMANDE_CASHOUT;
+        public const int __TRAITEMENT_COMMENCER_REMPLISSAGE_CASSETTE = TServeurBritelor.__DEMANDE_COMMENCER_REMPLISSAGE_CASSETTE;
+        public const int __TRAITEMENT_ARRETER_REMPLISSAGE_CASSETTE = TServeurBritelor.__DEMANDE_ARRETER_REMPLISSAGE_CASSETTE;
+        // Cash types of an inventory: drawer 0 takes the machine inventory, drawer 1 the dispensable one.
+        public const int __NO_BAC_INVENTAIRE = TGlory.__FCC_RES_MACHINE_INV;
+        public const int __NO_CASSETTE_INVENTAIRE = TGlory.__FCC_RES_DISPENSABLE_INV;
+        // Unit statuses of the eventStatusChange event.
+        public const int __STATUS_INTERNAL_ERROR = 1;
+        public const int __STATUS_IDLE = 2;
+        public const int __STATUS_COUNTING = 3;
+        public const int __STATUS_USING_OWN = 4;
+        public const int __STATUS_BUSY = 5;
+        public const int __STATUS_ERROR = 6;
+        public const int __STATUS_ERROR_COMMUNICATION = 7;
+        public const int __STATUS_DLL_INITIALIZE_BUSY = 8;
+        // Positions of the position events.
+        public const int __PID_ENTRANCE = 1;
+        public const int __PID_EXIT = 2;
+        public const int __PID_CPS1_COUNTER = 3;
+        public const int __PID_CPS2_COUNTER = 4;
+        public const int __PID_CPS3_COUNTER = 5;
+        public const int __PID_CPS4_COUNTER = 6;
+        public const int __PID_CPS5_COUNTER = 7;
+        public const int __PID_CPS6_COUNTER = 8;
+        public const int __PID_CPS7_COUNTER = 9;
+        public const int __PID_CPS8_COUNTER = 10;
+        public const int __PID_CONTAINER_C1_COUNTER = 11;
+        public const int __PID_CONTAINER_C2_COUNTER = 12;
+        public const int __PID_CONTAINER_C3_COUNTER = 13;
+        public const int __PID_CONTAINER_C4A_COUNTER = 14;
+        public const int __PID_CONTAINER_C4B_COUNTER = 15;
+        public const int __PID_CPS1_C3_COUNTER = 16;
+        public const int __PID_CPS2_C3_COUNTER = 17;
+        public const int __PID_CPS3_C3_COUNTER = 18;
+        public const int __PID_CAPTUREBIN_COUNTER = 19;
+        public const int __PID_CONTAINER_FIT_COUNTER = 20;
+        public const int __PID_COLLECTION_BOX = 21;
+        public const int __PID_CPS4_C3_COUNTER = 22;
+        public const int __PID_CPS5_C3_COUNTER = 23;
+        public const int __PID_CPS6_C3_COUNTER = 24;
+        public const int __PID_CPS7_C3_COUNTER = 25;
+        public const int __PID_CPS8_C3_COUNTER = 26;
+        public const int __PID_ESCROW = 27;
+        public const int __PID_CPS9_COUNTER = 28;
+        public const int __PID_CPS10_COUNTER = 29;
+        public const int __PID_CPS9_C3_COUNTER = 30;
+        public const int __PID_CPS10_C3_COUNTER = 31;
+        public const int __PID_CPS1_C4B_COUNTER = 32;
+        public const int __PID_CPS2_C4B_COUNTER = 33;
+        public const int __PID_CPS3_C4B_COUNTER = 34;
+        public const int __PID_CPS4_C4B_COUNTER = 35;
+        public const int __PID_CPS5_C4B_COUNTER = 36;
+        public const int __PID_CPS6_C4B_COUNTER = 37;
+        public const int __PID_CPS7_C4B_COUNTER = 38;
+        public const int __PID_CPS8_C4B_COUNTER = 39;
+        public const int __PID_CPS9_C4B_COUNTER = 40;
+        public const int __PID_CPS10_C4B_COUNTER = 41;
+        public const int __PID_RCW100_JAM_DOOR = 42;
+        public const int __PID_RCW100_TRANSPORT_UNIT = 43;
+        public const int __PID_RCW100_ENTRANCE_UNIT = 44;
+        public const int __PID_RBW100_MAINTE_DOOR = 45;
+        public const int __PID_RBW100_UPPER_DOOR = 46;
+        public const int __PID_RBW100_IF_CASETTE = 47;
+        public const int __PID_RBW100_STACK_CASETTE = 48;
+        public const int __PID_CPS1_C2_COUNTER = 49;
+        public const int __PID_CPS2_C2_COUNTER = 50;
+        public const int __PID_CPS3_C2_COUNTER = 51;
+        public const int __PID_CPS4_C2_COUNTER = 52;
+        public const int __PID_CPS5_C2_COUNTER = 53;
+        public const int __PID_CPS6_C2_COUNTER = 54;
+        public const int __PID_CPS7_C2_COUNTER = 55;
+        public const int __PID_CPS8_C2_COUNTER = 56;
+        public const int __PID_CPS9_C2_COUNTER = 57;
+        public const int __PID_CPS10_C2_COUNTER = 58;
+        public const int __PID_UPPER_UNIT = 59;
+        public const int __PID_LOWER_UNIT = 60;
+        public const int __PID_COFB = 61;
+
         // Récupère le chemin de l'appli
         //---------------------------------------------------
         public static bool RecupereChemin()
