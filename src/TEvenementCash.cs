@@ -131,6 +131,8 @@ namespace TORRIZO
                 while (!StopEcouteur) //Server running
                 {
                     FFichePrincipale.Log("ECOUTE EVENEMENT SUR LE PORT : " + TLibrairie.PortCash.ToString() + " SUR L'ADRESSE IP : " + TLibrairie.AdresseIPAttenteCash + Environment.NewLine);
+                    // Log waits for the UI thread, which may have stopped the module meanwhile.
+                    if (StopEcouteur) break;
                     Ecouteur.Start();
                     //	Attente Nouvelle Connexion
                     TcpClient NouveauClient = Ecouteur.AcceptTcpClient();
