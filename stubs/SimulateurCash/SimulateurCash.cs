@@ -100,10 +100,11 @@ namespace Stubs
                 if (Unite == 0)
                     return;
                 bool Remplissage = Session == "Entrance" || Session == "Cassette";
-                CodeStatus = Remplissage ? ComptageRemplissage : ComptageDepot;
-                EvenementStatus();
                 Evenement(E("GlyCashierEvent", new XAttribute("devid", Unite),
                     E(Remplissage ? "eventReplenishCountChange" : "eventDepositCountChange", Compte.Select(d => Denomination(d.Key, d.Value)))));
+                // Le montant compté part en dernier : les fiches de test affichent celui du dernier évènement
+                CodeStatus = Remplissage ? ComptageRemplissage : ComptageDepot;
+                EvenementStatus();
                 Console.WriteLine(Session + " : " + Total(Compte) + " compté");
                 if (Session == "Change" && Total(Compte) >= Du)
                 {
@@ -193,7 +194,14 @@ namespace Stubs
                 case "ChangeCancel":
                     if (Session != "Change")
                         return Resultat(Exclusif);
-                    TerminerChange(Annule);
+                    // L'encaissement se termine une fois le dépôt rendu au client, après cette réponse
+                    Demarrer(delegate
+                    {
+                        Thread.Sleep(300);
+                        lock (Verrou)
+                            if (Session == "Change")
+                                TerminerChange(Annule);
+                    });
                     return Resultat(Complet);
                 case "StartCashin":
                     return Resultat(Commencer("Cashin", AttenteDepot) ? Complet : Exclusif);
@@ -399,18 +407,26 @@ namespace Stubs
                     new XAttribute(XNamespace.Xmlns + "n", Ns), Contenu).ToString(SaveOptions.DisableFormatting));
         }
 
-        // Envoie les évènements dans l'ordre, sur une connexion refaite quand l'interface l'a fermée
-        // et fermée après une seconde sans évènement, ce qui libère l'écoute de l'interface.
+        // Envoie les évènements dans l'ordre. Pendant une opération la connexion reste ouverte, avec un
+        // HeartBeat toutes les 10 secondes ; sinon elle est fermée après une seconde sans évènement,
+        // ce qui libère l'écoute de l'interface. Celle-ci se relance après chaque client et perd une
+        // connexion arrivée avant qu'elle ne s'arrête, donc une nouvelle connexion attend 3 secondes.
         void EnvoyerEvenements()
         {
+            DateTime Fermeture = DateTime.MinValue;
             while (true)
             {
                 string Message;
-                if (!Evenements.TryTake(out Message, 1000))
+                if (!Evenements.TryTake(out Message, Session == null ? 1000 : 10000))
                 {
-                    if (Client != null)
+                    if (Session != null)
+                        Evenement(E("HeartBeatEvent"));
+                    else if (Client != null)
+                    {
                         Client.Close();
-                    Client = null;
+                        Client = null;
+                        Fermeture = DateTime.Now;
+                    }
                     continue;
                 }
                 for (int Essai = 0; Essai < 50 && AdresseEvenement != null; Essai++)
@@ -421,6 +437,10 @@ namespace Stubs
                         {
                             if (Client != null)
                                 Client.Close();
+                            Client = null;
+                            TimeSpan Attente = Fermeture.AddSeconds(3) - DateTime.Now;
+                            if (Attente > TimeSpan.Zero)
+                                Thread.Sleep(Attente);
                             Client = new TcpClient(AdresseEvenement, PortEvenement);
                         }
                         byte[] Octets = Encoding.UTF8.GetBytes(Message + "\0");
@@ -430,6 +450,7 @@ namespace Stubs
                     catch (Exception)
                     {
                         Client = null;
+                        Fermeture = DateTime.Now;
                         Thread.Sleep(200);
                     }
                 }
