@@ -20,6 +20,10 @@ namespace TORRIZO.Tests
         public const int PortSoap = 18731, PortCash = 15561, PortBritelor = 16212;
         static SimulateurCash Simulateur;
         static FichePrincipale FFiche;
+        static Thread FilInterface;
+        static readonly AutoResetEvent Demarrer = new AutoResetEvent(false), Creee = new AutoResetEvent(false);
+        // Le journal de la fiche principale juste après son activation au démarrage
+        public static string JournalDemarrage;
 
         public static SimulateurCash Cash
         {
@@ -35,10 +39,11 @@ namespace TORRIZO.Tests
         {
             File.WriteAllText("TORRIZO.XML", "<CONFIGURATION><ADRESSE_IP_CASH>" + AdresseCash + "</ADRESSE_IP_CASH><PORT_CASH>" + PortCash +
                 "</PORT_CASH><ADRESSE_IP_ATTENTE_CASH>127.0.0.1</ADRESSE_IP_ATTENTE_CASH><PORT_BRITELOR>" + PortBritelor +
-                "</PORT_BRITELOR><TRACE_EVENEMENT_CASH>True</TRACE_EVENEMENT_CASH><SAUVEGARDER_LOG>True</SAUVEGARDER_LOG></CONFIGURATION>");
+                "</PORT_BRITELOR><SAUVEGARDER_LOG>True</SAUVEGARDER_LOG></CONFIGURATION>");
         }
 
-        // La fiche principale active, démarrée au premier appel ou après sa fermeture
+        // La fiche principale active, démarrée au premier appel ou après sa fermeture, toujours sur
+        // le même fil d'interface comme dans le programme
         public static FichePrincipale Fiche
         {
             get
@@ -47,20 +52,27 @@ namespace TORRIZO.Tests
                 {
                     SimulateurCash Demarre = Cash;
                     EcrireConfiguration("127.0.0.1:" + PortSoap);
-                    FichePrincipale Nouvelle = null;
-                    ManualResetEvent Creee = new ManualResetEvent(false);
-                    Thread Fil = new Thread(delegate()
+                    if (FilInterface == null)
                     {
-                        Nouvelle = new FichePrincipale();
-                        Creee.Set();
-                        Application.Run(Nouvelle);
-                    });
-                    Fil.SetApartmentState(ApartmentState.STA);
-                    Fil.IsBackground = true;
-                    Fil.Start();
+                        FilInterface = new Thread(delegate()
+                        {
+                            while (Demarrer.WaitOne())
+                            {
+                                FichePrincipale Nouvelle = new FichePrincipale();
+                                FFiche = Nouvelle;
+                                Creee.Set();
+                                Application.Run(Nouvelle);
+                            }
+                        });
+                        FilInterface.SetApartmentState(ApartmentState.STA);
+                        FilInterface.IsBackground = true;
+                        FilInterface.Start();
+                    }
+                    Demarrer.Set();
                     Creee.WaitOne();
-                    FFiche = Nouvelle;
                     Attendre(() => FFiche.Actif, 30);
+                    Attendre(() => Journal().Contains("ECOUTE EVENEMENT SUR LE PORT"));
+                    JournalDemarrage = Journal();
                 }
                 return FFiche;
             }
@@ -107,16 +119,87 @@ namespace TORRIZO.Tests
             return Texte(Fiche, "Journal");
         }
 
-        public static T FicheOuverte<T>() where T : Form
+        // Nombre de lignes du journal qui contiennent le texte
+        public static int Lignes(string Texte)
+        {
+            return Journal().Split('\n').Count(Ligne => Ligne.Contains(Texte));
+        }
+
+        public static T FicheOuverte<T>(Func<T, bool> Condition = null) where T : Form
         {
             T Trouvee = null;
-            Attendre(() => (Trouvee = UI(() => Application.OpenForms.OfType<T>().FirstOrDefault())) != null);
+            Attendre(() => (Trouvee = UI(() => Application.OpenForms.OfType<T>().FirstOrDefault(F => F.Visible && (Condition == null || Condition(F))))) != null);
             return Trouvee;
+        }
+
+        // Répond à la boîte de message ouverte par l'interface
+        public static void RepondreMessage(DialogResult Reponse)
+        {
+            Form Boite = FicheOuverte<Form>(F => F.GetType().Name == "MessageBoxForm");
+            UI(() => Boite.DialogResult = Reponse);
+        }
+
+        // Un message d'évènement envoyé à l'écoute de l'interface comme par le Cash, hors opération du
+        // simulateur qui garde alors sa connexion ; l'écoute se relance après chaque client et perd
+        // une connexion arrivée pendant ce temps, alors le message est renvoyé tant que son effet
+        // n'est pas vu.
+        public static void EnvoyerEvenement(string Corps, Func<bool> Effet)
+        {
+            Attendre(delegate
+            {
+                Thread.Sleep(1500);
+                try
+                {
+                    using (TcpClient Client = new TcpClient("127.0.0.1", PortCash))
+                    {
+                        byte[] Octets = Encoding.ASCII.GetBytes("<?xml version=\"1.0\"?><n:BbxEventRequest xmlns:n=\"http://torrizo.local/BrueBox\">" + Corps + "</n:BbxEventRequest>\0");
+                        Client.GetStream().Write(Octets, 0, Octets.Length);
+                    }
+                    for (int i = 0; i < 30 && !Effet(); i++)
+                        Thread.Sleep(100);
+                }
+                catch (SocketException)
+                {
+                }
+                return Effet();
+            }, 30);
+            // L'écoute relancée avant la suite, pour que la connexion suivante du simulateur soit servie
+            Attendre(() => Journal().Split('\n').Last(Ligne => Ligne.Contains("ECOUTE EVENEMENT")).Contains("SUR LE PORT"));
+            Thread.Sleep(200);
+        }
+
+        // Un tiroir en 45 champs : noms, nombres et états des 7 billets puis des 8 pièces
+        public static string Tiroir(string Billets = "0;0;0;0;0;0;0", string Pieces = "0;0;0;0;0;0;0;0", string StatusBillets = "0;0;0;0;0;0;0", string StatusPieces = "0;0;0;0;0;0;0;0")
+        {
+            return "500;200;100;50;20;10;5;" + Billets + ";" + StatusBillets + ";2;1;0.5;0.2;0.1;0.05;0.02;0.01;" + Pieces + ";" + StatusPieces;
+        }
+
+        // Nombre d'une valeur faciale (en centimes) dans un tiroir (0 ou 1) d'une réponse Britelor
+        public static int Nombre(string[] Reponse, int NumeroTiroir, int Valeur)
+        {
+            int Debut = 15 + 51 * NumeroTiroir;
+            int Billet = Array.IndexOf(new int[] { 50000, 20000, 10000, 5000, 2000, 1000, 500 }, Valeur);
+            int Piece = Array.IndexOf(new int[] { 200, 100, 50, 20, 10, 5, 2, 1 }, Valeur);
+            return int.Parse(Reponse[Billet >= 0 ? Debut + 8 + Billet : Debut + 33 + Piece]);
+        }
+
+        // Etat de l'interface (3) une fois le traitement terminé
+        public static string[] Resultat()
+        {
+            string[] Reponse = null;
+            Attendre(() => (Reponse = Britelor("3"))[0] != "4");
+            return Reponse;
+        }
+
+        public static string[] Inventaire()
+        {
+            return Britelor("4;T;1;0");
         }
 
         // Une trame Britelor sur une connexion, et sa réponse coupée en champs
         public static string[] Britelor(string Trame)
         {
+            Assert.True(Fiche.Actif);
             using (TcpClient Client = new TcpClient("127.0.0.1", PortBritelor))
             {
                 byte[] Octets = Encoding.ASCII.GetBytes(Trame + "\n");
