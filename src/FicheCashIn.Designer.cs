@@ -131,6 +131,7 @@ namespace TORRIZO
             this.Name = "FicheCashIn";
             this.Text = "FicheCashIn";
             this.Load += new System.EventHandler(this.FicheCashIn_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FicheCashIn_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
 

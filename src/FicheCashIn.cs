@@ -31,6 +31,13 @@ namespace TORRIZO
 
         }
 
+        private void FicheCashIn_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The close box is refused like Fermer while the deposit loop is running.
+            if (e.CloseReason == CloseReason.UserClosing)
+                e.Cancel = !this.BFermer.Enabled;
+        }
+
         private void BCommencer_Click(object sender, EventArgs e)
         {
             TRequete LRequete = new TRequete();

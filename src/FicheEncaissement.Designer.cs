@@ -160,6 +160,7 @@ namespace TORRIZO
             this.Name = "FicheEncaissement";
             this.Text = "Test encaissement";
             this.Load += new System.EventHandler(this.FicheEncaissement_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FicheEncaissement_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
 

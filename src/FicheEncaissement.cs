@@ -76,12 +76,12 @@ namespace TORRIZO
                             // deposited amount.
                             EMontantDepose.Text = FFichePrincipale.Glory.CalculMontantTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTransAmount]);
                             EMontantRendu.Text = String.Format("{0:f2}", FFichePrincipale.Glory.CalculMontantTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTRejectAmount]));
-                            // Remaining = deposited - total due (Info1) - returned, each converted
+                            // Remaining = total due (Info1) - deposited + returned, each converted
                             // by Routine.Entier. For example, 50 deposited, 32 due and 18 returned
-                            // gives 0, while 20 deposited, 32 due and nothing returned gives -12.
-                            MontantRestant = Routine.Entier(FFichePrincipale.Glory.CalculMontantTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTransAmount]))
-                                - Routine.Entier(FFichePrincipale.Glory.Reponse.Info1)
-                                - Routine.Entier(FFichePrincipale.Glory.CalculMontantTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTRejectAmount]));
+                            // gives 0, while 20 deposited, 32 due and nothing returned gives 12.
+                            MontantRestant = Routine.Entier(FFichePrincipale.Glory.Reponse.Info1)
+                                - Routine.Entier(FFichePrincipale.Glory.CalculMontantTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTransAmount]))
+                                + Routine.Entier(FFichePrincipale.Glory.CalculMontantTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTRejectAmount]));
                             EMessage.Text = FFichePrincipale.Glory.Reponse.Message;
                             EMessage.Text = EMessage.Text + Environment.NewLine + "Montant total : " + FFichePrincipale.Glory.Reponse.Info1.ToString() + " Euro";
                             EMessage.Text = EMessage.Text + Environment.NewLine + "Montant encaissé : " + FFichePrincipale.Glory.StrCalculTiroir(FFichePrincipale.Glory.Reponse.Tiroir[(int)TEnumTiroir.tctTransAmount]);
@@ -129,6 +129,13 @@ namespace TORRIZO
         {
             // No payment is running when the form opens, so there is nothing to cancel.
             this.BCancel.Enabled = false;
+        }
+
+        private void FicheEncaissement_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // Closing is refused while the payment loop is running, which a disabled Paiement shows.
+            if (e.CloseReason == CloseReason.UserClosing)
+                e.Cancel = !this.BPaiement.Enabled;
         }
 
         private void BCancel_Click(object sender, EventArgs e)

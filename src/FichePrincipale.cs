@@ -80,6 +80,7 @@ namespace TORRIZO
                 {
                     MessageBox.Show("Le programme ne peut être lancé 2 fois!");
                     Close();
+                    return;
                 }
             }
 
@@ -360,14 +361,18 @@ namespace TORRIZO
             if (Actif == true)
             {
                 // Deactivation runs before the exit calls so the listener thread and TCP server
-                // are stopped first. If processing is under way, the user is asked first.
+                // are stopped first. If processing is under way, the user is asked first; answering
+                // No keeps the module active and the window open.
                 DesactiverModule();
-                Application.ExitThread();
-                Application.Exit();
+                if (Actif == false)
+                {
+                    Application.ExitThread();
+                    Application.Exit();
+                }
             }
 
             if (Actif == true)
-                e.Cancel = false;
+                e.Cancel = true;
 
         }
 
@@ -419,8 +424,10 @@ namespace TORRIZO
         
         private void MenuTest_Click(object sender, EventArgs e)
         {
-            FicheTest f = new FicheTest(this);
-            f.ShowDialog();
+            using (FicheTest f = new FicheTest(this))
+            {
+                f.ShowDialog();
+            }
         }
 
         private void FichePrincipale_Resize(object sender, EventArgs e)

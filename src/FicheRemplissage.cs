@@ -187,6 +187,7 @@ namespace TORRIZO
             this.Name = "FicheRemplissage";
             this.Text = "FicheRemplissage";
             this.Load += new System.EventHandler(this.FicheRemplissage_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FicheRemplissage_FormClosing);
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -231,6 +232,13 @@ namespace TORRIZO
 
             // There is no cassette cancel button to disable here.
             BArreterCassette.Enabled = false;
+        }
+
+        private void FicheRemplissage_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            // The close box is refused like Fermer while a start handler is looping.
+            if (e.CloseReason == CloseReason.UserClosing)
+                e.Cancel = !BFermer.Enabled;
         }
         /// <summary>
         /// Demander à commencer le remplissage

@@ -148,7 +148,8 @@ namespace TORRIZO
 
         public static int TailleTexteEnPixel(string Chaine, Font Police)
         {
-            Graphics graphics = Graphics.FromImage(new Bitmap(1, 1));
+            Bitmap bitmap = new Bitmap(1, 1);
+            Graphics graphics = Graphics.FromImage(bitmap);
             try
             {
                 return (int) graphics.MeasureString(Chaine, Police).Width;
@@ -159,12 +160,14 @@ namespace TORRIZO
                 {
                     ((IDisposable) graphics).Dispose();
                 }
+                bitmap.Dispose();
             }
         }
 
         public static int HauteurTexteEnPixel(string Chaine, Font Police)
         {
-            Graphics graphics = Graphics.FromImage(new Bitmap(1, 1));
+            Bitmap bitmap = new Bitmap(1, 1);
+            Graphics graphics = Graphics.FromImage(bitmap);
             try
             {
                 return (int) graphics.MeasureString(Chaine, Police).Height;
@@ -175,6 +178,7 @@ namespace TORRIZO
                 {
                     ((IDisposable) graphics).Dispose();
                 }
+                bitmap.Dispose();
             }
         }
         

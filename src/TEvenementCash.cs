@@ -165,13 +165,16 @@ namespace TORRIZO
                             if (TLibrairie.TraceXML)
                                 FFichePrincipale.Log("TAILLE BUFFER : " + BytesRead.ToString() + "  ETAT CONNEXION : " + NouveauClient.Connected.ToString() + Environment.NewLine);
                             // Anything already queued on the socket is read into the same buffer
-                            // right after the bytes received so far, so one pass can hold several
-                            // NUL-terminated messages.
+                            // right after the bytes received so far, grown when it lacks room, so
+                            // one pass can hold several NUL-terminated messages.
                             while (NouveauClient.Client.Available > 0)
                             {
                                 if (TLibrairie.TraceXML)
                                     FFichePrincipale.Log("AVAILABLE = " + NouveauClient.Available.ToString() + Environment.NewLine);
-                                BytesRead += NouveauClient.Client.Receive(ReceiveBytes, BytesRead, NouveauClient.Client.Available, SocketFlags.None);
+                                int Disponible = NouveauClient.Client.Available;
+                                if (BytesRead + Disponible > ReceiveBytes.Length)
+                                    Array.Resize(ref ReceiveBytes, BytesRead + Disponible);
+                                BytesRead += NouveauClient.Client.Receive(ReceiveBytes, BytesRead, Disponible, SocketFlags.None);
                             }
                             // Messages are delimited by a 0 byte. Each non-zero byte becomes one
                             // char by its byte value, so bytes 0x80 to 0xFF become the matching

@@ -434,7 +434,7 @@ namespace TORRIZO
 				InventoryResponseType response = BrueBoxAsync2.InventoryOperation(request);
 				if (Routine.Entier(response.result) != __RESULT_COMPLETE) { Reponse.Erreur = true; }
 				Reponse.Resultat = Routine.Entier(response.result);
-				Reponse.Message = TLibrairie.GetMsgStatusCode(Reponse.Resultat);
+				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
 				AlimenteTiroir(response.Cash, response.CashUnits, Reponse.Tiroir, 3, 4, ref Reponse.Info1);
 			}
 			catch (System.Exception e)
@@ -1059,7 +1059,7 @@ namespace TORRIZO
 				response = BrueBoxAsync.ResetOperation(request);
 				if (Routine.Entier(response.result) != __RESULT_COMPLETE) { Reponse.Erreur = true; }
 				Reponse.Resultat = Routine.Entier(response.result);
-				Reponse.Message = TLibrairie.GetMsgStatusCode(Reponse.Resultat);
+				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
 				if (response.Status != null)
 				{
 					Reponse.StatusCode = Routine.Entier(response.Status.Code);
@@ -1506,7 +1506,7 @@ namespace TORRIZO
 				}
 				if (Routine.Entier(arg.Result.result) != __RESULT_COMPLETE) { Reponse.Erreur = true; }
 				Reponse.Resultat = Routine.Entier(arg.Result.result);
-				Reponse.Message = TLibrairie.GetMsgStatusCode(Reponse.Resultat);
+				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
 				AlimenteTiroir(arg.Result.Cash, arg.Result.CashUnits, Reponse.Tiroir, 3, 4, ref Reponse.Info1);
 				TLibrairie.TraitementEnCours--;
 			}
@@ -1849,7 +1849,7 @@ namespace TORRIZO
 							if (iunitno == __UNITNO_RBW_CTGY1 || iunitno == __UNITNO_RBW_CTGY2 || iunitno == __UNITNO_RBW_CTGY3 || iunitno == __UNITNO_RBW_CTGY4A || iunitno == __UNITNO_RBW_CTGY4B)
 							{
 								denoms = cashunit[j].Denomination;
-								for (int k = 0; k < denoms.Length; k++)
+								for (int k = 0; denoms != null && k < denoms.Length; k++)
 								{
 									nbr_bb += Routine.Entier(denoms[k].Piece);
 								}

@@ -295,8 +295,7 @@ namespace TORRIZO
                     Xml.WriteElementString("NE_PAS_TRACER_HEARTBEAT", NotTraceHeartBeat.ToString());
                     Xml.WriteElementString("SAUVEGARDER_LOG", SauveLog.ToString());
                     Xml.WriteElementString("TIMEOUT_EVENEMENT", TimeOutEvenement.ToString());
-                    // FORCER_RESET is read at load time but never written here, so a file produced
-                    // by this method leaves that setting at its default on the next load.
+                    Xml.WriteElementString("FORCER_RESET", ForcerReset.ToString());
                     Xml.WriteElementString("TRACE_ECHANGE_TRAME_BRITELOR_INTERFACE", TraceTrameBritelor.ToString());
                
                     Xml.WriteEndElement();

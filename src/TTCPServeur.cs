@@ -66,7 +66,7 @@ namespace TORRIZO
             {
                 byte[] buffer = new byte[client.ReceiveBufferSize];
                 Thread.Sleep(50);
-                if (flux.DataAvailable)
+                if (flux.DataAvailable || client.Client.Poll(0, SelectMode.SelectRead))
                 {
                     try
                     {
@@ -79,6 +79,7 @@ namespace TORRIZO
                             arreter = true;
                         }
                         this.FFichePrincipale.Log(new string[] { this.NomObjet + ":EXCEPTION SUR FONCTION [TTCPServeur.ConnexionThreadExecute] -> " + exception.Message + Environment.NewLine });
+                        continue;
                     }
                     if (tailleRecue == 0)
                     {

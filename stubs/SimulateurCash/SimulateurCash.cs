@@ -367,6 +367,7 @@ namespace Stubs
         }
 
         // Unités : billets en recycleur (4043) et en cassette (4056) ; une unité par pièce et le trop-plein (4084)
+        // Une unité ne liste que les valeurs qu'elle contient : vide, elle n'a pas de Denomination
         XElement Unites(int Devid)
         {
             XElement Liste = E("CashUnits", new XAttribute("devid", Devid));
@@ -384,7 +385,7 @@ namespace Stubs
         static XElement Unite(int Numero, int[] Valeurs, Dictionary<int, int> Contenu)
         {
             return E("CashUnit", new XAttribute("unitno", Numero), new XAttribute("st", Niveau(Valeurs.Sum(fv => Contenu[fv]))),
-                new XAttribute("nf", 90), new XAttribute("ne", 5), new XAttribute("max", 100), Valeurs.Select(fv => Denomination(fv, Contenu[fv])));
+                new XAttribute("nf", 90), new XAttribute("ne", 5), new XAttribute("max", 100), Valeurs.Where(fv => Contenu[fv] > 0).Select(fv => Denomination(fv, Contenu[fv])));
         }
 
         XElement Statut()

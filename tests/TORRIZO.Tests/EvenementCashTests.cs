@@ -87,6 +87,11 @@ namespace TORRIZO.Tests
             Assert.Equal(6, Tiroir[1].RCW100_Piece.Piece[8]);
             Assert.Equal("S??????2?", Banc.Fiche.Glory.ResultatEvenement.Info);
 
+            // Une réponse plus grande que le tampon de réception de 32 Ko est lue en entier
+            string Billets = string.Concat(Enumerable.Repeat("<n:Denomination cc=\"EUR\" fv=\"1000\" rev=\"0\" devid=\"1\"><n:Piece>1</n:Piece><n:Status>2</n:Status></n:Denomination>", 400));
+            Banc.EnvoyerEvenement("<n:InventoryResponse><n:CashUnits devid=\"1\"><n:CashUnit unitno=\"4056\" st=\"2\" nf=\"90\" ne=\"5\" max=\"100\">" + Billets + "</n:CashUnit></n:CashUnits></n:InventoryResponse>",
+                () => Banc.Fiche.Glory.ResultatEvenement.Tiroir[1].RBW100_Billet.Piece[7] == 400);
+
             Banc.EnvoyerEvenement("<n:StatusResponse><n:Status><n:Code>1</n:Code><n:DevStatus devid=\"1\" st=\"1000\" val=\"0\"/><n:DevStatus devid=\"2\" st=\"9200\" val=\"0\"/></n:Status></n:StatusResponse>",
                 () => Banc.Texte(Banc.Fiche, "EPieceStatus") == "REPONSE STATUS __STATE_ERROR");
             Assert.Equal(9200, Banc.Fiche.Glory.ResultatEvenement.RCWCode);
@@ -100,15 +105,15 @@ namespace TORRIZO.Tests
             TLibrairie.ForcerReset = true;
             try
             {
-                Banc.Britelor("2;T;1;0;0");
-                Banc.EnvoyerEvenement("<n:StatusChangeEvent>", () => Banc.Fiche.Glory.Reponse.Message == "CODE STATUS [0] : INITIALISATION");
+                Banc.Fiche.Glory.Reponse.Message = "";
+                Banc.EnvoyerEvenement("<n:StatusChangeEvent>", () => Banc.Fiche.Glory.Reponse.Message == "CODE RESULTAT: [0] : OK");
 
                 // Un traitement en cours : pas de reset
                 TLibrairie.TraitementEnCours = 1;
-                Banc.Britelor("2;T;1;0;0");
+                Banc.Fiche.Glory.Reponse.Message = "";
                 int Erreurs = Banc.Lignes("lors de l'analyse de la trame");
                 Banc.EnvoyerEvenement("<n:StatusChangeEvent>", () => Banc.Lignes("lors de l'analyse de la trame") > Erreurs);
-                Assert.Equal("CODE RESULTAT: [0] : OK", Banc.Fiche.Glory.Reponse.Message);
+                Assert.Equal("", Banc.Fiche.Glory.Reponse.Message);
             }
             finally
             {

@@ -75,6 +75,7 @@ namespace TORRIZO.Tests
             Assert.Equal("127.0.0.1:" + Banc.PortSoap, Banc.Texte(Configuration, "EAdresseIPCash"));
             Assert.Equal(Banc.PortBritelor, Banc.UI(() => (int)((NumericUpDown)Banc.Champ(Configuration, "ENumPortBritelor")).Value));
             Banc.UI(() => ((NumericUpDown)Banc.Champ(Configuration, "ETimeOutEvenement")).Value = 45);
+            TLibrairie.ForcerReset = true;
             Banc.Cliquer(Configuration, "BValider");
             Banc.RepondreMessage(DialogResult.OK);
             Banc.Cliquer(Configuration, "BAnnuler");
@@ -82,8 +83,11 @@ namespace TORRIZO.Tests
             Assert.Contains("<TIMEOUT_EVENEMENT>45</TIMEOUT_EVENEMENT>", File.ReadAllText("TORRIZO.XML"));
 
             TLibrairie.TimeOutEvenement = 30;
+            TLibrairie.ForcerReset = false;
             Basculer(true);
             Assert.Equal(45, TLibrairie.TimeOutEvenement);
+            Assert.True(TLibrairie.ForcerReset);
+            TLibrairie.ForcerReset = false;
             Banc.EcrireConfiguration("127.0.0.1:" + Banc.PortSoap);
         }
 
@@ -124,6 +128,15 @@ namespace TORRIZO.Tests
             Banc.Attendre(() => !Banc.UI(() => Fiche.Visible));
             Banc.UI(() => typeof(FichePrincipale).GetMethod("NotifyIcon_DoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Fiche, new object[] { null, EventArgs.Empty }));
             Banc.Attendre(() => Banc.UI(() => Fiche.Visible));
+
+            // Un traitement en cours et la désactivation refusée : la fenêtre reste ouverte et active
+            Banc.Britelor("15;T;1");
+            Banc.Cliquer(Fiche, "quitterToolStripMenuItem");
+            Banc.RepondreMessage(DialogResult.No);
+            Banc.Attendre(() => Banc.UI(() => Application.OpenForms.Count == 1));
+            Assert.True(Fiche.Actif && !Fiche.IsDisposed);
+            Banc.Britelor("17;T;1");
+            Banc.Resultat();
 
             Banc.Cliquer(Fiche, "quitterToolStripMenuItem");
             Banc.Attendre(() => Fiche.IsDisposed);

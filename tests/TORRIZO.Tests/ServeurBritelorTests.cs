@@ -11,6 +11,11 @@ namespace TORRIZO.Tests
         {
             string[] Reponse = Banc.Britelor("1");
             Assert.Equal(new[] { "1", "0", "False", "1001", "LE SERVEUR EST PRET" }, Reponse.Take(5));
+
+            // Un client qui ferme sans rien envoyer est libéré
+            int Deconnectes = Banc.Lignes("CLIENT TCP BRITELOR DECONNECTE");
+            new System.Net.Sockets.TcpClient("127.0.0.1", Banc.PortBritelor).Close();
+            Banc.Attendre(() => Banc.Lignes("CLIENT TCP BRITELOR DECONNECTE") > Deconnectes);
         }
 
         [Fact]
