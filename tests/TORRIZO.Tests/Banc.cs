@@ -205,7 +205,12 @@ namespace TORRIZO.Tests
                 byte[] Octets = Encoding.ASCII.GetBytes(Trame + "\n");
                 Client.GetStream().Write(Octets, 0, Octets.Length);
                 StreamReader Lecteur = new StreamReader(Client.GetStream(), Encoding.ASCII);
-                return Lecteur.ReadLine().Split(';');
+                string[] Reponse = Lecteur.ReadLine().Split(';');
+                // Chaque connexion écrit au journal par le fil d'interface, lent sous Mono : attendre
+                // qu'il suive, sinon l'écoute des évènements, qui écrit aussi, se relance en retard
+                // et le simulateur perd les évènements envoyés entre-temps
+                UI(() => 0);
+                return Reponse;
             }
         }
     }
