@@ -283,12 +283,12 @@ namespace TORRIZO
                             //On s'assure des messages entrant
                             Application.DoEvents();
                             //Si l'envoi est une passation
-                            if (FFichePrincipale.Glory.ResultatEvenement.CodeEvenement == 1)
+                            if (FFichePrincipale.Glory.ResultatEvenement.CodeEvenement == (int)TEnumCodeEvenement.codeinformation)
                             {
                                 //Si il y a une position
-                                if (FFichePrincipale.Glory.ResultatEvenement.AppareilCode == 3 ||
-                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == 4 ||
-                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == 17)
+                                if (FFichePrincipale.Glory.ResultatEvenement.AppareilCode == (int)TEnumAppareilCode.EvDispCashTotalAmount ||
+                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == (int)TEnumAppareilCode.EvDispMoveCashTotalAmount ||
+                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == (int)TEnumAppareilCode.EvDispChargeCashTotalAmount)
                                 {
                                     //On commpte le montant déposé
                                     EMontantDepose.Text = FFichePrincipale.Glory.ResultatEvenement.Info.ToString();
@@ -469,12 +469,12 @@ namespace TORRIZO
                             //On s'assure des messages entrant
                             Application.DoEvents();
                             //Si l'envoi est une passation
-                            if (FFichePrincipale.Glory.ResultatEvenement.CodeEvenement == 1)
+                            if (FFichePrincipale.Glory.ResultatEvenement.CodeEvenement == (int)TEnumCodeEvenement.codeinformation)
                             {
                                 //Si il y a une position
-                                if (FFichePrincipale.Glory.ResultatEvenement.AppareilCode == 3 ||
-                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == 4 ||
-                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == 17)
+                                if (FFichePrincipale.Glory.ResultatEvenement.AppareilCode == (int)TEnumAppareilCode.EvDispCashTotalAmount ||
+                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == (int)TEnumAppareilCode.EvDispMoveCashTotalAmount ||
+                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode == (int)TEnumAppareilCode.EvDispChargeCashTotalAmount)
                                 {
                                     //On commpte le montant déposé
                                     EMontantDepose.Text = FFichePrincipale.Glory.ResultatEvenement.Info.ToString();

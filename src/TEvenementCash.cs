@@ -289,13 +289,13 @@ namespace TORRIZO
             // devid, is recorded in the RCW fields.
             if (DeviceID == TLibrairie.__CID_RBW100)
             {
-                // For a status response, StatusID carries the device state and the ID is fixed (1
-                // for RBW, the RCW100 constant for RCW). For every other event, Code is the event
+                // For a status response, StatusID carries the device state and the ID is fixed (the
+                // RBW100 or RCW100 constant). For every other event, Code is the event
                 // constant and StatusID is the position or door number from the event.
                 if (FFichePrincipale.Glory.ResultatEvenement.CodeEvenement == __EVENEMENT_STATUS_REPONSE)
                 {
                     FFichePrincipale.Glory.ResultatEvenement.RBWCode = StatusID;
-                    FFichePrincipale.Glory.ResultatEvenement.RBWID = 1;
+                    FFichePrincipale.Glory.ResultatEvenement.RBWID = TLibrairie.__CID_RBW100;
                     FFichePrincipale.Glory.ResultatEvenement.RBWMessage = Message;
                 }
                 else

@@ -435,7 +435,7 @@ namespace TORRIZO
 				if (Routine.Entier(response.result) != __RESULT_COMPLETE) { Reponse.Erreur = true; }
 				Reponse.Resultat = Routine.Entier(response.result);
 				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
-				AlimenteTiroir(response.Cash, response.CashUnits, Reponse.Tiroir, 3, 4, ref Reponse.Info1);
+				AlimenteTiroir(response.Cash, response.CashUnits, Reponse.Tiroir, __FCC_RES_MACHINE_INV, __FCC_RES_DISPENSABLE_INV, ref Reponse.Info1);
 			}
 			catch (System.Exception e)
 			{
@@ -634,7 +634,7 @@ namespace TORRIZO
 				if (arg.Result.Amount != "") { Reponse.Info1 = arg.Result.Amount; }
 				if (arg.Result.ManualDeposit != "") { Reponse.Info2 = arg.Result.ManualDeposit; }
 				// Cash type 1 goes into drawer 0 and type 2 into drawer 1.
-				AlimenteTiroir(arg.Result.Cash, null, Reponse.Tiroir, 1, 2, ref denomi);
+				AlimenteTiroir(arg.Result.Cash, null, Reponse.Tiroir, __FCC_RES_ENCAISSEMENT, __FCC_RES_RENDU, ref denomi);
 				FFichePrincipale.Log(Routine.JustifieD("ChangeOperationCompletedEventHandler", 20) + ":" + System.Environment.NewLine,
 					Routine.JustifieD("Reponse.Resultat", 20) + ":" + Reponse.Resultat.ToString() + System.Environment.NewLine,
 					Routine.JustifieD("Reponse.Message", 20) + ":" + Reponse.Message + System.Environment.NewLine,
@@ -844,7 +844,7 @@ namespace TORRIZO
 				if (arg.Result.ManualDeposit != "") { Reponse.Info2 = arg.Result.ManualDeposit; }
 				// Info1 receives the overflow string, because no amount field is read from this
 				// reply.
-				AlimenteTiroir(arg.Result.Cash, null, Reponse.Tiroir, 1, 2, ref Reponse.Info1);
+				AlimenteTiroir(arg.Result.Cash, null, Reponse.Tiroir, __FCC_RES_ENCAISSEMENT, __FCC_RES_RENDU, ref Reponse.Info1);
 				TLibrairie.TraitementEnCours--;
 			}
 			catch (System.Exception e)
@@ -1030,7 +1030,7 @@ namespace TORRIZO
 				Reponse.Resultat = Routine.Entier(response.result);
 				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
 				Reponse.Info2 = response.ManualDeposit;
-				AlimenteTiroir(response.Cash, null, Reponse.Tiroir, 1, 2, ref Reponse.Info1);
+				AlimenteTiroir(response.Cash, null, Reponse.Tiroir, __FCC_RES_ENCAISSEMENT, __FCC_RES_RENDU, ref Reponse.Info1);
 				TLibrairie.TraitementEnCours--;
 				return !Reponse.Erreur;
 			}
@@ -1261,7 +1261,7 @@ namespace TORRIZO
 				Reponse.Resultat = Routine.Entier(response.result);
 				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
 				Reponse.Info2 = response.ManualDeposit;
-				AlimenteTiroir(response.Cash, null, Reponse.Tiroir, 1, 2, ref Reponse.Info1);
+				AlimenteTiroir(response.Cash, null, Reponse.Tiroir, __FCC_RES_ENCAISSEMENT, __FCC_RES_RENDU, ref Reponse.Info1);
 				TLibrairie.TraitementEnCours--;
 				return !Reponse.Erreur;
 			}
@@ -1507,7 +1507,7 @@ namespace TORRIZO
 				if (Routine.Entier(arg.Result.result) != __RESULT_COMPLETE) { Reponse.Erreur = true; }
 				Reponse.Resultat = Routine.Entier(arg.Result.result);
 				Reponse.Message = TLibrairie.GetMsgResultat(Reponse.Resultat);
-				AlimenteTiroir(arg.Result.Cash, arg.Result.CashUnits, Reponse.Tiroir, 3, 4, ref Reponse.Info1);
+				AlimenteTiroir(arg.Result.Cash, arg.Result.CashUnits, Reponse.Tiroir, __FCC_RES_MACHINE_INV, __FCC_RES_DISPENSABLE_INV, ref Reponse.Info1);
 				TLibrairie.TraitementEnCours--;
 			}
 			catch (System.Exception e)

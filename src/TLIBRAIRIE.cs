@@ -40,7 +40,7 @@ namespace TORRIZO
         /// Shared mutable state with no locking in this class.
         /// </summary>
         public static int TraitementEnCours = 0;
-        public static int TypeTraitementEnCours = -1;
+        public static int TypeTraitementEnCours = __TRAITEMENT_NONE;
 
         public static string CheminLog;
 

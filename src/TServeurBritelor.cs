@@ -176,7 +176,7 @@ namespace TORRIZO
 				switch(Routine.Entier(split[0]))
 				{
 					case __DEMANDE_TEST_CONNEXION:
-						reponse = FormateReponse(__REPONSETCP_SERVEUR_TCP_PRET, 0, false, 1001, "LE SERVEUR EST PRET", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+						reponse = FormateReponse(__REPONSETCP_SERVEUR_TCP_PRET, 0, false, TGlory.__RESULT_SERVEUR_TCP_PRET, "LE SERVEUR EST PRET", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 						Repondre(Client.ClientStream, reponse);
 						break;
 					case __DEMANDE_GETSTATUS:
@@ -261,14 +261,14 @@ namespace TORRIZO
 						DemandeDisableDenomination(Client.ClientStream, split);
 						break;
 					default:
-						reponse = FormateReponse(__REPONSETCP_MESSAGE_INCONNU, 0, true, 1010, "COMMANDE INCONNUE", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+						reponse = FormateReponse(__REPONSETCP_MESSAGE_INCONNU, 0, true, TGlory.__RESULT_MESSAGE_INCONNU, "COMMANDE INCONNUE", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 						Repondre(Client.ClientStream, reponse);
 						break;
 				}
 			}
 			catch(Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, 0, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.TraitementTrame] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, 0, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.TraitementTrame] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(Client.ClientStream, reponse);
 			}
 		}
@@ -400,15 +400,15 @@ namespace TORRIZO
 			{
 				if (TLibrairie.TraitementEnCours > 0) //traitement encours
 				{
-					reponse = FormateReponse(__REPONSETCP_TRAITEMENT_EN_COURS, TLibrairie.TypeTraitementEnCours, false, 1004, "TRAITEMENT EN COURS", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+					reponse = FormateReponse(__REPONSETCP_TRAITEMENT_EN_COURS, TLibrairie.TypeTraitementEnCours, false, TGlory.__RESULT_TRAITEMENT_EN_COURS, "TRAITEMENT EN COURS", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 					Repondre(ClientStream, reponse);
 					return;
 				}
 				else
 				{
-					if (TLibrairie.TypeTraitementEnCours==-1) //aucun traitement en cours
+					if (TLibrairie.TypeTraitementEnCours==TLibrairie.__TRAITEMENT_NONE) //aucun traitement en cours
 					{
-						reponse = FormateReponse(__REPONSETCP_AUCUN_TRAITEMENT_EN_COURS, 0, false, 1007, "AUCUN TRAITEMENT EN COURS", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+						reponse = FormateReponse(__REPONSETCP_AUCUN_TRAITEMENT_EN_COURS, 0, false, TGlory.__RESULT_AUCUN_TRAITEMENT_EN_COURS, "AUCUN TRAITEMENT EN COURS", 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 						Repondre(ClientStream, reponse);
 						return;
 					}
@@ -419,16 +419,16 @@ namespace TORRIZO
 				{
 					reponse = FormateReponse(__REPONSETCP_TRAITEMENT_TERMINE_SUR_ERREUR, TLibrairie.TypeTraitementEnCours, FFichePrincipale.Glory.Reponse.Erreur, FFichePrincipale.Glory.Reponse.Resultat, FFichePrincipale.Glory.Reponse.Message, FFichePrincipale.Glory.Reponse.StatusCode, FFichePrincipale.Glory.Reponse.StatusMessage, FFichePrincipale.Glory.Reponse.RBWCode, FFichePrincipale.Glory.Reponse.RBWID, FFichePrincipale.Glory.Reponse.RBWMessage, FFichePrincipale.Glory.Reponse.RCWCode, FFichePrincipale.Glory.Reponse.RCWID, FFichePrincipale.Glory.Reponse.RCWMessage, FFichePrincipale.Glory.Reponse.Info1, FFichePrincipale.Glory.Reponse.Info2, inventory);
 					Repondre(ClientStream, reponse);
-					TLibrairie.TypeTraitementEnCours=-1;
+					TLibrairie.TypeTraitementEnCours=TLibrairie.__TRAITEMENT_NONE;
 					return;
 				}
 				reponse = FormateReponse(__REPONSETCP_TRAITEMENT_TERMINE_OK, TLibrairie.TypeTraitementEnCours, false, FFichePrincipale.Glory.Reponse.Resultat, FFichePrincipale.Glory.Reponse.Message, FFichePrincipale.Glory.Reponse.StatusCode, FFichePrincipale.Glory.Reponse.StatusMessage, FFichePrincipale.Glory.Reponse.RBWCode, FFichePrincipale.Glory.Reponse.RBWID, FFichePrincipale.Glory.Reponse.RBWMessage, FFichePrincipale.Glory.Reponse.RCWCode, FFichePrincipale.Glory.Reponse.RCWID, FFichePrincipale.Glory.Reponse.RCWMessage, FFichePrincipale.Glory.Reponse.Info1, FFichePrincipale.Glory.Reponse.Info2, inventory);
 				Repondre(ClientStream, reponse);
-				TLibrairie.TypeTraitementEnCours=-1;
+				TLibrairie.TypeTraitementEnCours=TLibrairie.__TRAITEMENT_NONE;
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeEtatInterface] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeEtatInterface] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -455,7 +455,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeStatus] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeStatus] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -481,7 +481,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeInventaire] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeInventaire] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -511,7 +511,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeEncaissement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeEncaissement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -538,7 +538,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeAnnuleEncaissement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeAnnuleEncaissement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -571,7 +571,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCollect] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCollect] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -600,7 +600,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCommencerRemplissageEntrance] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCommencerRemplissageEntrance] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -622,7 +622,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterRemplissageEntrance] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterRemplissageEntrance] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -644,7 +644,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeAnnulerRemplissageEntrance] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeAnnulerRemplissageEntrance] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -673,7 +673,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCommencerRemplissageCassette] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCommencerRemplissageCassette] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -695,7 +695,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterRemplissageCassette] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterRemplissageCassette] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -723,7 +723,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCommencerCashIn] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCommencerCashIn] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -745,7 +745,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterCashIn] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterCashIn] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -766,7 +766,7 @@ namespace TORRIZO
 				FFichePrincipale.Glory.CancelCashIn(Requete);			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeAnnulerCashIn] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeAnnulerCashIn] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -796,7 +796,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCashOut] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCashOut] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -818,7 +818,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeReset] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeReset] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -841,7 +841,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeDemarrerEvenement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeDemarrerEvenement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -857,7 +857,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterEvenement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeArreterEvenement] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -883,7 +883,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeLockUnit] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeLockUnit] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -909,7 +909,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeUnLockUnit] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeUnLockUnit] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -935,7 +935,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCounterClear] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCounterClear] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -960,7 +960,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeOpenExitCover] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeOpenExitCover] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -985,7 +985,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCloseExitCover] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeCloseExitCover] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -1008,7 +1008,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeReturnCash] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeReturnCash] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -1031,7 +1031,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandePowerControl] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandePowerControl] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -1057,7 +1057,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeEnableDenomination] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeEnableDenomination] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
@@ -1083,7 +1083,7 @@ namespace TORRIZO
 			}
 			catch (Exception E)
 			{
-				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, 1009, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeDisableDenomination] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
+				reponse = FormateReponse(__REPONSETCP_EXCEPTION, TLibrairie.TypeTraitementEnCours, true, TGlory.__RESULT_EXCEPTION_INTERFACE, "EXCEPTION SUR FONCTION [TServeurBritelor.DemandeDisableDenomination] -> " + E.Message, 0, "", 0, 0, "", 0, 0, "", "0", "0", "");
 				Repondre(ClientStream, reponse);
 			}
 		}
