@@ -351,10 +351,8 @@ namespace TORRIZO
             // even when SauveConfiguration returns false.
             TLibrairie.AdresseIPCash = EAdresseIPCash.Text;
             TLibrairie.AdresseIPAttenteCash = EAdresseIPAttenteCash.Text;
-            decimal i = ENumPortCash.Value;
-            TLibrairie.PortCash = Routine.Entier(i.ToString());
-            decimal x = ENumPortBritelor.Value;
-            TLibrairie.PortBritelor = Routine.Entier(x.ToString());
+            TLibrairie.PortCash = Routine.Entier(ENumPortCash.Value.ToString());
+            TLibrairie.PortBritelor = Routine.Entier(ENumPortBritelor.Value.ToString());
             TLibrairie.TraceEchangeInterface = CheckEchangeInterface.Checked;
             TLibrairie.TraceTrameBritelor = CheckTraceTrameBritelor.Checked;
             TLibrairie.TraceEvenement = CheckEvenement.Checked;

@@ -143,7 +143,7 @@ namespace TORRIZO
 
         public static string FormatDouble(double Valeur)
         {
-            return string.Format(Valeur.ToString("F2", CultureInfo.InvariantCulture), new object[0]);
+            return Valeur.ToString("F2", CultureInfo.InvariantCulture);
         }
 
         public static int TailleTexteEnPixel(string Chaine, Font Police)
@@ -158,7 +158,7 @@ namespace TORRIZO
             {
                 if (graphics != null)
                 {
-                    ((IDisposable) graphics).Dispose();
+                    graphics.Dispose();
                 }
                 bitmap.Dispose();
             }
@@ -176,7 +176,7 @@ namespace TORRIZO
             {
                 if (graphics != null)
                 {
-                    ((IDisposable) graphics).Dispose();
+                    graphics.Dispose();
                 }
                 bitmap.Dispose();
             }
@@ -240,7 +240,7 @@ namespace TORRIZO
             XmlAttribute attribute = Node.Attributes[NomAttribut];
             if (attribute != null)
             {
-                return Node.Attributes[NomAttribut].InnerText;
+                return attribute.InnerText;
             }
             return "";
         }

@@ -342,9 +342,8 @@ namespace TORRIZO
             XmlDocument Document;
             XmlNodeList Nodes;
             string Name;
-            XmlNode Error, User, SeqNo, Status, Amount, NodeEvent, ChildNode;
+            XmlNode Error, Status, Amount, NodeEvent, ChildNode;
             String Info, CodeEvent, CodeID;
-            string StatusStr, textmessage;
 
             TRequete Params;
             try
@@ -415,14 +414,10 @@ namespace TORRIZO
                         Status = node.SelectSingleNode("./Status");
                         Amount = node.SelectSingleNode("./Amount");
                         Error = node.SelectSingleNode("./Error");
-                        User = node.SelectSingleNode("./User");
-                        SeqNo = node.SelectSingleNode("./SeqNo");
-                        string SUser = Routine.NodeText(User);
                         FFichePrincipale.Glory.ResultatEvenement.AppareilCode = Routine.Entier32(Routine.NodeText(Status));
                         Info = Routine.NodeText(Amount);
                         FFichePrincipale.Glory.ResultatEvenement.Info = Info;  // Montant Info
                         FFichePrincipale.Glory.ResultatEvenement.ErreurCode = Routine.NodeText(Error);
-                        FFichePrincipale.Glory.ResultatEvenement.AppareilCode = Routine.Entier32(Routine.NodeText(Status));
                         // The displayed message is looked up from the numeric Status text. A
                         // missing Status node goes through NodeText and Entier32 like the others.
                         FFichePrincipale.Glory.ResultatEvenement.AppareilMessage = FFichePrincipale.Glory.GetStatusString(Routine.Entier32(Routine.NodeText(Status)));
@@ -432,13 +427,10 @@ namespace TORRIZO
                         if (Name.Equals("GlyCashierEvent"))
                         {
                             EnvoyerReponse = true;
-                            StatusStr = "";
                             FFichePrincipale.Glory.ResultatEvenement.CodeEvenement = __EVENEMENT_GLY_CASHIER;
                             // devid selects whether the event is stored in the RBW or the RCW
-                            // fields through AffecteEvenement. The user attribute is read but not
-                            // used in this branch.
+                            // fields through AffecteEvenement.
                             CodeID = Routine.NodeAttributes(node, "devid");
-                            string User3 = Routine.NodeAttributes(node, "user");
                             // The event kind is the name of the first child of GlyCashierEvent. If
                             // that element has no children, NodeEvent is null and the exception is
                             // handled by the outer catch.
@@ -664,11 +656,6 @@ namespace TORRIZO
                                                                                                                                     AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_INSERTION, Routine.Entier(CodeID), Code1, "WaitForInsertion " + DeviceStatus1);
                                                                                                                                     FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForInsertion " + DeviceStatus1);
                                                                                                                                 }
-                                                                                                                                else
-                                                                                                                                {
-                                                                                                                                    StatusStr = "";
-                                                                                                                                    StatusStr = StatusStr + CodeEvent + "\n";
-                                                                                                                                }
                         }
                         else
                             if (Name == "InventoryResponse")
@@ -714,11 +701,6 @@ namespace TORRIZO
                                 }
                                 else  // evenement non traité
                                 {
-                                    textmessage = "";
-                                    textmessage = textmessage + "()\n";
-                                    textmessage = textmessage + "SOAP Completed.\n" +
-                                        " res name  : " + Name + "\n" +
-                                        "------------------------------\n";
                                 }
                 }
                 // A summary is sent only if at least one recognised node was found. Heartbeats and

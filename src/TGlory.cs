@@ -456,7 +456,7 @@ namespace TORRIZO
 			{
 				this.Reponse.Reinit();
 				LockUnitRequestType request = new LockUnitRequestType();
-				LockUnitResponseType response = new LockUnitResponseType();
+				LockUnitResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Option = new LockUnitOptionType();
@@ -480,7 +480,7 @@ namespace TORRIZO
 			{
 				this.Reponse.Reinit();
 				UnLockUnitRequestType request = new UnLockUnitRequestType();
-				UnLockUnitResponseType response = new UnLockUnitResponseType();
+				UnLockUnitResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Option = new UnLockUnitOptionType();
@@ -504,7 +504,7 @@ namespace TORRIZO
 			{
 				this.Reponse.Reinit();
 				CounterClearRequestType request = new CounterClearRequestType();
-				CounterClearResponseType response = new CounterClearResponseType();
+				CounterClearResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Option = new CounterClearOptionType();
@@ -528,7 +528,7 @@ namespace TORRIZO
 			{
 				this.Reponse.Reinit();
 				OpenExitCoverRequestType request = new OpenExitCoverRequestType();
-				OpenExitCoverResponseType response = new OpenExitCoverResponseType();
+				OpenExitCoverResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync2.OpenExitCoverOperation(request);
@@ -550,7 +550,7 @@ namespace TORRIZO
 			{
 				this.Reponse.Reinit();
 				CloseExitCoverRequestType request = new CloseExitCoverRequestType();
-				CloseExitCoverResponseType response = new CloseExitCoverResponseType();
+				CloseExitCoverResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync2.CloseExitCoverOperation(request);
@@ -662,7 +662,7 @@ namespace TORRIZO
 			{
 				Reponse.Reinit();
 				ChangeCancelRequestType ARequest = new ChangeCancelRequestType();
-				ChangeCancelResponseType response = new ChangeCancelResponseType();
+				ChangeCancelResponseType response;
 				ARequest.Id = Requete.ID;
 				ARequest.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.ChangeCancelOperation(ARequest);
@@ -960,7 +960,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				StartCashinRequestType request = new StartCashinRequestType();
-				StartCashinResponseType response = new StartCashinResponseType();
+				StartCashinResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.StartCashinOperation(request);
@@ -988,7 +988,7 @@ namespace TORRIZO
 			{
 				Reponse.Reinit();
 				EndCashinRequestType request = new EndCashinRequestType();
-				EndCashinResponseType response = new EndCashinResponseType();
+				EndCashinResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.EndCashinOperation(request);
@@ -1022,7 +1022,7 @@ namespace TORRIZO
 			{
 				Reponse.Reinit();
 				CashinCancelRequestType request = new CashinCancelRequestType();
-				CashinCancelResponseType response = new CashinCancelResponseType();
+				CashinCancelResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.CashinCancelOperation(request);
@@ -1053,7 +1053,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				ResetRequestType request = new ResetRequestType();
-				ResetResponseType response = new ResetResponseType();
+				ResetResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.ResetOperation(request);
@@ -1191,7 +1191,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				StartReplenishmentFromEntranceRequestType request = new StartReplenishmentFromEntranceRequestType();
-				StartReplenishmentFromEntranceResponseType response = new StartReplenishmentFromEntranceResponseType();
+				StartReplenishmentFromEntranceResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.StartReplenishmentFromEntranceOperation(request);
@@ -1219,7 +1219,7 @@ namespace TORRIZO
 			{
 				Reponse.Reinit();
 				EndReplenishmentFromEntranceRequestType request = new EndReplenishmentFromEntranceRequestType();
-				EndReplenishmentFromEntranceResponseType response = new EndReplenishmentFromEntranceResponseType();
+				EndReplenishmentFromEntranceResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.EndReplenishmentFromEntranceOperation(request);
@@ -1253,7 +1253,7 @@ namespace TORRIZO
 			{
 				Reponse.Reinit();
 				ReplenishmentFromEntranceCancelRequestType request = new ReplenishmentFromEntranceCancelRequestType();
-				ReplenishmentFromEntranceCancelResponseType response = new ReplenishmentFromEntranceCancelResponseType();
+				ReplenishmentFromEntranceCancelResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.ReplenishmentFromEntranceCancelOperation(request);
@@ -1284,7 +1284,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				ReturnCashRequestType request = new ReturnCashRequestType();
-				ReturnCashResponseType response = new ReturnCashResponseType();
+				ReturnCashResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Option = new ReturnCashOptionType();
@@ -1315,7 +1315,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				PowerControlRequestType request = new PowerControlRequestType();
-				PowerControlResponseType response = new PowerControlResponseType();
+				PowerControlResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Option = new PowerControlOptionType();
@@ -1346,7 +1346,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				StartReplenishmentFromCassetteRequestType request = new StartReplenishmentFromCassetteRequestType();
-				StartReplenishmentFromCassetteResponseType response = new StartReplenishmentFromCassetteResponseType();
+				StartReplenishmentFromCassetteResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.StartReplenishmentFromCassetteOperation(request);
@@ -1374,7 +1374,7 @@ namespace TORRIZO
 			{
 				Reponse.Reinit();
 				EndReplenishmentFromCassetteRequestType request = new EndReplenishmentFromCassetteRequestType();
-				EndReplenishmentFromCassetteResponseType response = new EndReplenishmentFromCassetteResponseType();
+				EndReplenishmentFromCassetteResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				response = BrueBoxAsync.EndReplenishmentFromCassetteOperation(request);
@@ -1532,7 +1532,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				EnableDenomRequestType request = new EnableDenomRequestType();
-				EnableDenomResponseType response = new EnableDenomResponseType();
+				EnableDenomResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Cash = new CashType();
@@ -1604,7 +1604,7 @@ namespace TORRIZO
 				TLibrairie.TraitementEnCours++;
 				Reponse.Reinit();
 				DisableDenomRequestType request = new DisableDenomRequestType();
-				DisableDenomResponseType response = new DisableDenomResponseType();
+				DisableDenomResponseType response;
 				request.Id = Requete.ID;
 				request.SeqNo = Requete.NumSequence;
 				request.Cash = new CashType();
@@ -1913,7 +1913,6 @@ namespace TORRIZO
 			{
 				for (i = 0; i <= reqVerifyDenomType.GetLength(0)-1; i++)
 				{
-					string devid = reqVerifyDenomType[i].devid;
 					string val = reqVerifyDenomType[i].val;
 					cashResInfo = reqVerifyDenomType[i].Cash;
 					// Only entries whose val is the "verify on" code are applied. An entry without
@@ -1950,7 +1949,6 @@ namespace TORRIZO
             {
 				for (i = 0; i <= reqVerifyMixType.GetLength(0)-1; i++)
                 {
-					string devid = reqVerifyMixType[i].devid;
 					string val = reqVerifyMixType[i].val;
 					if (val == __FCC_RES_GETST_VERIFY_ON.ToString())
 					{

@@ -413,8 +413,7 @@ namespace TORRIZO
 						return;
 					}
 				}
-				string inventory = "";
-				inventory = TLibrairie.FormateTrameTiroir(FFichePrincipale.Glory.Reponse.Tiroir);
+				string inventory = TLibrairie.FormateTrameTiroir(FFichePrincipale.Glory.Reponse.Tiroir);
 				if(FFichePrincipale.Glory.Reponse.Erreur)
 				{
 					reponse = FormateReponse(__REPONSETCP_TRAITEMENT_TERMINE_SUR_ERREUR, TLibrairie.TypeTraitementEnCours, FFichePrincipale.Glory.Reponse.Erreur, FFichePrincipale.Glory.Reponse.Resultat, FFichePrincipale.Glory.Reponse.Message, FFichePrincipale.Glory.Reponse.StatusCode, FFichePrincipale.Glory.Reponse.StatusMessage, FFichePrincipale.Glory.Reponse.RBWCode, FFichePrincipale.Glory.Reponse.RBWID, FFichePrincipale.Glory.Reponse.RBWMessage, FFichePrincipale.Glory.Reponse.RCWCode, FFichePrincipale.Glory.Reponse.RCWID, FFichePrincipale.Glory.Reponse.RCWMessage, FFichePrincipale.Glory.Reponse.Info1, FFichePrincipale.Glory.Reponse.Info2, inventory);

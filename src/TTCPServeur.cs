@@ -86,12 +86,12 @@ namespace TORRIZO
                         this.FFichePrincipale.Log(new string[] { this.NomObjet + ": ARRET DE LA BOUCLE ResSize=0 [TTCPServeur.ConnexionThreadExecute]" + Environment.NewLine });
                         break;
                     }
-                    long debut = 0L;
+                    int debut = 0;
                     for (index = 0; index < tailleRecue; index++)
                     {
                         if (buffer[index] == this.CaractereFin)
                         {
-                            aMessage = aMessage + Encoding.ASCII.GetString(buffer, (int) debut, index - ((int) debut));
+                            aMessage = aMessage + Encoding.ASCII.GetString(buffer, debut, index - debut);
                             TParametreDelegate parametre = new TParametreDelegate {Message = aMessage, ClientStream = flux};
                             this.FunctionAExecuter(parametre);
                             if (!this.ConnexionPermanente)
@@ -107,7 +107,7 @@ namespace TORRIZO
                         }
                         else if (index == (tailleRecue - 1))
                         {
-                            aMessage = aMessage + Encoding.ASCII.GetString(buffer, (int) debut, (index - ((int) debut)) + 1);
+                            aMessage = aMessage + Encoding.ASCII.GetString(buffer, debut, (index - debut) + 1);
                         }
                     }
                 }
