@@ -71,12 +71,12 @@ namespace TORRIZO
 
             // On vérifie que le programme ne tourne pas déjà
             Process currentProcess = Process.GetCurrentProcess();
-            Process[] parentProcessArray = Process.GetProcesses();
+            Process[] processArray = Process.GetProcesses();
 
-            foreach (Process parentProcess in parentProcessArray)
+            foreach (Process process in processArray)
             {
-                if (currentProcess.Id != parentProcess.Id && 
-                        currentProcess.ProcessName == parentProcess.ProcessName)
+                if (currentProcess.Id != process.Id && 
+                        currentProcess.ProcessName == process.ProcessName)
                 {
                     MessageBox.Show("Le programme ne peut être lancé 2 fois!");
                     Close();

@@ -442,83 +442,83 @@ namespace TORRIZO
                                 // number. It is used both as a readable name and as the numeric
                                 // StatusID.
                                 ChildNode = NodeEvent.FirstChild;
-                                string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_REMOVING, Routine.Entier(CodeID), Code1, "WaitForRemoving " + DeviceStatus1);
-                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForRemoving " + DeviceStatus1);
+                                string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_REMOVING, Routine.Entier(CodeID), StatusID, "WaitForRemoving " + DeviceStatus);
+                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForRemoving " + DeviceStatus);
                             }
                             else
                                 if (CodeEvent.Equals("eventRemoved"))
                                 {
                                     ChildNode = NodeEvent.FirstChild;
-                                    string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                    int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                    AffecteEvenement(__STATUS_EVENEMENT_REMOVED, Routine.Entier(CodeID), Code1, "Removed " + DeviceStatus1);
-                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Removed " + DeviceStatus1);
+                                    string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                    int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                    AffecteEvenement(__STATUS_EVENEMENT_REMOVED, Routine.Entier(CodeID), StatusID, "Removed " + DeviceStatus);
+                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Removed " + DeviceStatus);
                                 }
                                 else
                                     if (CodeEvent.Equals("eventStatusChange"))
                                     {
                                         ChildNode = NodeEvent.FirstChild;
-                                        string DeviceStatus1 = GetDeviceStatusIDString(Routine.NodeText(ChildNode));
-                                        int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                        AffecteEvenement(__STATUS_EVENEMENT_STATUS_CHANGE, Routine.Entier(CodeID), Code1, "StatusChange " + DeviceStatus1);
-                                        FFichePrincipale.SetStatus(Routine.Entier(CodeID), "StatusChange " + DeviceStatus1);
+                                        string DeviceStatus = GetDeviceStatusIDString(Routine.NodeText(ChildNode));
+                                        int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                        AffecteEvenement(__STATUS_EVENEMENT_STATUS_CHANGE, Routine.Entier(CodeID), StatusID, "StatusChange " + DeviceStatus);
+                                        FFichePrincipale.SetStatus(Routine.Entier(CodeID), "StatusChange " + DeviceStatus);
                                     }
                                     else
                                         if (CodeEvent.Equals("eventEmpty"))
                                         {
                                             ChildNode = NodeEvent.FirstChild;
-                                            string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                            int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                            AffecteEvenement(__STATUS_EVENEMENT_EMPTY, Routine.Entier(CodeID), Code1, "Empty " + DeviceStatus1);
-                                            FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Empty " + DeviceStatus1);
+                                            string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                            int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                            AffecteEvenement(__STATUS_EVENEMENT_EMPTY, Routine.Entier(CodeID), StatusID, "Empty " + DeviceStatus);
+                                            FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Empty " + DeviceStatus);
                                         }
                                         else
                                             if (CodeEvent.Equals("eventLow"))
                                             {
                                                 ChildNode = NodeEvent.FirstChild;
-                                                string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                                int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                AffecteEvenement(__STATUS_EVENEMENT_LOW, Routine.Entier(CodeID), Code1, "Near Empty " + DeviceStatus1);
-                                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Near Empty " + DeviceStatus1);
+                                                string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                                int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                AffecteEvenement(__STATUS_EVENEMENT_LOW, Routine.Entier(CodeID), StatusID, "Near Empty " + DeviceStatus);
+                                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Near Empty " + DeviceStatus);
                                             }
                                             else
                                                 if (CodeEvent.Equals("eventExist"))
                                                 {
                                                     ChildNode = NodeEvent.FirstChild;
-                                                    string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                                    int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                    AffecteEvenement(__STATUS_EVENEMENT_EXIST, Routine.Entier(CodeID), Code1, "Exist " + DeviceStatus1);
-                                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Exist " + DeviceStatus1);
+                                                    string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                                    int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                    AffecteEvenement(__STATUS_EVENEMENT_EXIST, Routine.Entier(CodeID), StatusID, "Exist " + DeviceStatus);
+                                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Exist " + DeviceStatus);
                                                 }
                                                 else
                                                     if (CodeEvent.Equals("eventHigh"))
                                                     {
                                                         ChildNode = NodeEvent.FirstChild;
 
-                                                        string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                                        int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                        AffecteEvenement(__STATUS_EVENEMENT_HIGH, Routine.Entier(CodeID), Code1, "High " + DeviceStatus1);
-                                                        FFichePrincipale.SetStatus(Routine.Entier(CodeID), "High " + DeviceStatus1);
+                                                        string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                                        int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                        AffecteEvenement(__STATUS_EVENEMENT_HIGH, Routine.Entier(CodeID), StatusID, "High " + DeviceStatus);
+                                                        FFichePrincipale.SetStatus(Routine.Entier(CodeID), "High " + DeviceStatus);
                                                     }
                                                     else
                                                         if (CodeEvent.Equals("eventFull"))
                                                         {
                                                             ChildNode = NodeEvent.FirstChild;
-                                                            string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                                            int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                            AffecteEvenement(__STATUS_EVENEMENT_FULL, Routine.Entier(CodeID), Code1, "Full " + DeviceStatus1);
-                                                            FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Full " + DeviceStatus1);
+                                                            string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                                            int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                            AffecteEvenement(__STATUS_EVENEMENT_FULL, Routine.Entier(CodeID), StatusID, "Full " + DeviceStatus);
+                                                            FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Full " + DeviceStatus);
                                                         }
                                                         else
                                                             if (CodeEvent.Equals("eventMissing"))
                                                             {
                                                                 ChildNode = NodeEvent.FirstChild;
-                                                                string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                                                int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                                AffecteEvenement(__STATUS_EVENEMENT_MISSING, Routine.Entier(CodeID), Code1, "Missing " + DeviceStatus1);
-                                                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Missing " + DeviceStatus1);
+                                                                string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                                                int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                                AffecteEvenement(__STATUS_EVENEMENT_MISSING, Routine.Entier(CodeID), StatusID, "Missing " + DeviceStatus);
+                                                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Missing " + DeviceStatus);
                                                             }
                                                             else
                                                                 if (CodeEvent.Equals("eventDepositCountChange"))
@@ -615,46 +615,46 @@ namespace TORRIZO
                                                                                                                     // Door events use the door numbering of
                                                                                                                     // GetDoorIDString rather than the position table.
                                                                                                                     ChildNode = NodeEvent.FirstChild;
-                                                                                                                    string DeviceStatus1 = GetDoorIDString(Routine.NodeText(ChildNode));
-                                                                                                                    int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                                                                                    AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_OPENING, Routine.Entier(CodeID), Code1, "WaitForOpening " + DeviceStatus1);
-                                                                                                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForOpening " + DeviceStatus1);
+                                                                                                                    string DeviceStatus = GetDoorIDString(Routine.NodeText(ChildNode));
+                                                                                                                    int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                                                                                    AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_OPENING, Routine.Entier(CodeID), StatusID, "WaitForOpening " + DeviceStatus);
+                                                                                                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForOpening " + DeviceStatus);
                                                                                                                 }
                                                                                                                 else
                                                                                                                     if (CodeEvent.Equals("eventOpened"))
                                                                                                                     {
                                                                                                                         ChildNode = NodeEvent.FirstChild;
-                                                                                                                        string DeviceStatus1 = GetDoorIDString(Routine.NodeText(ChildNode));
-                                                                                                                        int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                                                                                        AffecteEvenement(__STATUS_EVENEMENT_OPENED, Routine.Entier(CodeID), Code1, "Opened " + DeviceStatus1);
-                                                                                                                        FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Opened " + DeviceStatus1);
+                                                                                                                        string DeviceStatus = GetDoorIDString(Routine.NodeText(ChildNode));
+                                                                                                                        int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                                                                                        AffecteEvenement(__STATUS_EVENEMENT_OPENED, Routine.Entier(CodeID), StatusID, "Opened " + DeviceStatus);
+                                                                                                                        FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Opened " + DeviceStatus);
                                                                                                                     }
                                                                                                                     else
                                                                                                                         if (CodeEvent.Equals("eventClosed"))
                                                                                                                         {
                                                                                                                             ChildNode = NodeEvent.FirstChild;
-                                                                                                                            string DeviceStatus1 = GetDoorIDString(Routine.NodeText(ChildNode));
-                                                                                                                            int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                                                                                            AffecteEvenement(__STATUS_EVENEMENT_CLOSED, Routine.Entier(CodeID), Code1, "Closed " + DeviceStatus1);
-                                                                                                                            FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Closed " + DeviceStatus1);
+                                                                                                                            string DeviceStatus = GetDoorIDString(Routine.NodeText(ChildNode));
+                                                                                                                            int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                                                                                            AffecteEvenement(__STATUS_EVENEMENT_CLOSED, Routine.Entier(CodeID), StatusID, "Closed " + DeviceStatus);
+                                                                                                                            FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Closed " + DeviceStatus);
                                                                                                                         }
                                                                                                                         else
                                                                                                                             if (CodeEvent.Equals("eventLocked"))
                                                                                                                             {
                                                                                                                                 ChildNode = NodeEvent.FirstChild;
-                                                                                                                                string DeviceStatus1 = GetDoorIDString(Routine.NodeText(ChildNode));
-                                                                                                                                int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                                                                                                AffecteEvenement(__STATUS_EVENEMENT_LOCKED, Routine.Entier(CodeID), Code1, "Locked " + DeviceStatus1);
-                                                                                                                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Locked " + DeviceStatus1);
+                                                                                                                                string DeviceStatus = GetDoorIDString(Routine.NodeText(ChildNode));
+                                                                                                                                int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                                                                                                AffecteEvenement(__STATUS_EVENEMENT_LOCKED, Routine.Entier(CodeID), StatusID, "Locked " + DeviceStatus);
+                                                                                                                                FFichePrincipale.SetStatus(Routine.Entier(CodeID), "Locked " + DeviceStatus);
                                                                                                                             }
                                                                                                                             else
                                                                                                                                 if (CodeEvent.Equals("eventWaitForInsertion"))
                                                                                                                                 {
                                                                                                                                     ChildNode = NodeEvent.FirstChild;
-                                                                                                                                    string DeviceStatus1 = GetDevicePositionIDString(Routine.NodeText(ChildNode));
-                                                                                                                                    int Code1 = Routine.Entier(Routine.NodeText(ChildNode));
-                                                                                                                                    AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_INSERTION, Routine.Entier(CodeID), Code1, "WaitForInsertion " + DeviceStatus1);
-                                                                                                                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForInsertion " + DeviceStatus1);
+                                                                                                                                    string DeviceStatus = GetDevicePositionIDString(Routine.NodeText(ChildNode));
+                                                                                                                                    int StatusID = Routine.Entier(Routine.NodeText(ChildNode));
+                                                                                                                                    AffecteEvenement(__STATUS_EVENEMENT_WAIT_FOR_INSERTION, Routine.Entier(CodeID), StatusID, "WaitForInsertion " + DeviceStatus);
+                                                                                                                                    FFichePrincipale.SetStatus(Routine.Entier(CodeID), "WaitForInsertion " + DeviceStatus);
                                                                                                                                 }
                         }
                         else
@@ -675,24 +675,24 @@ namespace TORRIZO
                                     // A Status element is required. Its Code gives the
                                     // device-level code used for the instruction message at the
                                     // end of this branch.
-                                    XmlNode ErrorCode = Status.SelectSingleNode("./Code");
-                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode = Routine.Entier32(Routine.NodeText(ErrorCode));
+                                    XmlNode Code = Status.SelectSingleNode("./Code");
+                                    FFichePrincipale.Glory.ResultatEvenement.AppareilCode = Routine.Entier32(Routine.NodeText(Code));
                                     XmlNode DevStatus = Status.SelectSingleNode("./DevStatus");
                                     string DevID = Routine.NodeAttributes(DevStatus, "devid");
-                                    string Status1 = GetDeviceReponseStatus(Routine.NodeAttributes(DevStatus, "st"));
-                                    int Status2 = Routine.Entier(Routine.NodeAttributes(DevStatus, "st"));
-                                    AffecteEvenement(__EVENEMENT_STATUS_REPONSE, Routine.Entier(DevID), Status2, "REPONSE STATUS " + Status1);
-                                    FFichePrincipale.SetStatus(Routine.Entier(DevID), "REPONSE STATUS " + Status1);
+                                    string StatusMessage = GetDeviceReponseStatus(Routine.NodeAttributes(DevStatus, "st"));
+                                    int StatusID = Routine.Entier(Routine.NodeAttributes(DevStatus, "st"));
+                                    AffecteEvenement(__EVENEMENT_STATUS_REPONSE, Routine.Entier(DevID), StatusID, "REPONSE STATUS " + StatusMessage);
+                                    FFichePrincipale.SetStatus(Routine.Entier(DevID), "REPONSE STATUS " + StatusMessage);
                                     // Exactly two DevStatus entries are expected, the second being
                                     // the next sibling of the first. If it is missing, DevStatus2
                                     // is null and the exception goes to the outer catch after the
                                     // first device has already been recorded.
                                     XmlNode DevStatus2 = DevStatus.NextSibling;
                                     string DevID2 = Routine.NodeAttributes(DevStatus2, "devid");
-                                    string Status12 = GetDeviceReponseStatus(Routine.NodeAttributes(DevStatus2, "st"));
-                                    int Status22 = Routine.Entier(Routine.NodeAttributes(DevStatus2, "st"));
-                                    AffecteEvenement(__EVENEMENT_STATUS_REPONSE, Routine.Entier(DevID2), Status22, "REPONSE STATUS " + Status12);
-                                    FFichePrincipale.SetStatus(Routine.Entier(DevID2), "REPONSE STATUS " + Status12);
+                                    string StatusMessage2 = GetDeviceReponseStatus(Routine.NodeAttributes(DevStatus2, "st"));
+                                    int StatusID2 = Routine.Entier(Routine.NodeAttributes(DevStatus2, "st"));
+                                    AffecteEvenement(__EVENEMENT_STATUS_REPONSE, Routine.Entier(DevID2), StatusID2, "REPONSE STATUS " + StatusMessage2);
+                                    FFichePrincipale.SetStatus(Routine.Entier(DevID2), "REPONSE STATUS " + StatusMessage2);
 
                                     // The instruction message comes from the top-level Code, not
                                     // from the per-device st values.

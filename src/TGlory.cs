@@ -606,7 +606,7 @@ namespace TORRIZO
 		{
 			// Receives the overflow string that AlimenteTiroir requires. In this handler the
 			// string is discarded, so Info1 keeps the amount paid.
-			string denomi = "";
+			string Tiroir_OVF = "";
 			try
 			{
 				Reponse.Reinit();
@@ -634,7 +634,7 @@ namespace TORRIZO
 				if (arg.Result.Amount != "") { Reponse.Info1 = arg.Result.Amount; }
 				if (arg.Result.ManualDeposit != "") { Reponse.Info2 = arg.Result.ManualDeposit; }
 				// Cash type 1 goes into drawer 0 and type 2 into drawer 1.
-				AlimenteTiroir(arg.Result.Cash, null, Reponse.Tiroir, __FCC_RES_ENCAISSEMENT, __FCC_RES_RENDU, ref denomi);
+				AlimenteTiroir(arg.Result.Cash, null, Reponse.Tiroir, __FCC_RES_ENCAISSEMENT, __FCC_RES_RENDU, ref Tiroir_OVF);
 				FFichePrincipale.Log(Routine.JustifieD("ChangeOperationCompletedEventHandler", 20) + ":" + System.Environment.NewLine,
 					Routine.JustifieD("Reponse.Resultat", 20) + ":" + Reponse.Resultat.ToString() + System.Environment.NewLine,
 					Routine.JustifieD("Reponse.Message", 20) + ":" + Reponse.Message + System.Environment.NewLine,
